@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class ApplicationSettings : MonoBehaviour {
+
+	void Start () {
+	
+		Application.targetFrameRate = 60;
+		
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class KarateSound : MonoBehaviour {
+
+	void Start () {
+	
+	}
+
+	public void playKarate () {
+	}
+}
