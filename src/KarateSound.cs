@@ -7,5 +7,6 @@ public class KarateSound : MonoBehaviour {
 	}
 
 	public void playKarate () {
+		AudioManager.PlaySoundRandomPitch(Random.Range (2,5), 0.1f);
 	}
 }
