@@ -30,7 +30,6 @@ namespace UnityEngine {
 
 	public struct Vector2 {
 		public float x, y;
-		public Vector2(float x, float y) { this.x = x; this.y = y; }
 	}
 
 	public struct Vector3 {
@@ -41,7 +40,6 @@ namespace UnityEngine {
 		public static Vector3 operator +(Vector3 a, Vector3 b) { return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z); }
 		public static Vector3 operator *(Vector3 a, float d) { return new Vector3(a.x * d, a.y * d, a.z * d); }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	public struct Quaternion {
@@ -131,12 +129,12 @@ namespace UnityEngine {
 
 	// Kept in a file so that they outlive the run; PLAYERPREFS_FILE names another file.
 	public static class PlayerPrefs {
-		static string File { get { return Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "playerprefs.txt"; } }
+		static string FileName { get { return Environment.GetEnvironmentVariable("PLAYERPREFS_FILE") ?? "playerprefs.txt"; } }
 
 		static Dictionary<string, int> Read() {
-			if (!System.IO.File.Exists(File))
+			if (!File.Exists(FileName))
 				return new Dictionary<string, int>();
-			return System.IO.File.ReadAllLines(File).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]));
+			return File.ReadAllLines(FileName).Select(l => l.Split('=')).ToDictionary(p => p[0], p => int.Parse(p[1]));
 		}
 
 		public static int GetInt(string key) {
@@ -147,7 +145,7 @@ namespace UnityEngine {
 		public static void SetInt(string key, int value) {
 			var all = Read();
 			all[key] = value;
-			System.IO.File.WriteAllLines(File, all.Select(p => p.Key + "=" + p.Value));
+			File.WriteAllLines(FileName, all.Select(p => p.Key + "=" + p.Value));
 		}
 	}
 

@@ -41,9 +41,14 @@ public partial class GameTests : IDisposable {
 	static T Get<T>(string name) where T : Component, new() { return GameObject.Find(name).GetComponent<T>(); }
 	static General G { get { return Get<General>("Main Camera"); } }
 
-	// Brings up creatures until one of that type is up.
-	void Spawn(int type) {
-		do Run("randomizeType"); while (Main.moleType != type);
+	// Brings up creatures until one of that type is up, with or without the helmet where asked.
+	void Spawn(int type, bool? helmet = null) {
+		for (int tries = 0; tries < 500; tries++) {
+			Run("randomizeType");
+			if (Main.moleType == type && (helmet == null || GameObject.Find("Helmet").activeSelf == helmet))
+				return;
+		}
+		Assert.Fail("no such creature came up");
 	}
 
 	string Swing(string key = "UpArrow") { return Run(key + " x10", "x10"); }
@@ -140,7 +145,7 @@ public partial class GameTests : IDisposable {
 		Assert.Equal(40, Main.scoreP1);
 		Run("x150");
 
-		do Spawn(0); while (!GameObject.Find("Helmet").activeSelf);
+		Spawn(0, true);
 		var helmet = Swing();
 		Assert.Contains("Helmet: plays HelmetDrop", helmet);
 		Assert.Equal(40, Main.scoreP1);
@@ -228,6 +233,7 @@ public partial class GameTests : IDisposable {
 		var sfx = Run("toggleSFX", "");
 		Assert.Equal(1, PlayerPrefs.GetInt("sfxOff"));
 		Assert.Contains("SMSFX/0: renderer on", sfx);
+		Assert.DoesNotContain("sound", Run("openWWW"));
 		Assert.Contains("stops music1", Run("toggleMusic", ""));
 		Assert.Contains("sound music1", Run("toggleMusic", ""));
 		Assert.Contains("SMQuick/1: renderer on", Run("toggleQuick", ""));
@@ -294,7 +300,7 @@ public partial class GameTests : IDisposable {
 		thing.localPosition = new Vector3(5, 5, 0);
 		Get<AlphaHandle>("WinCurtainRed").a = 0.5f;
 		Assert.Contains("sound horn", Run("logoSound"));
-		Assert.DoesNotContain("sound blink", Run("blinkSound"));
+		Assert.DoesNotContain("sound blink", Run("randomizeType blinkSound"));
 		Assert.Equal(0.5f, Get<tk2dSprite>("WinCurtainRed").color.a);
 
 		Run("start1p");
