@@ -610,9 +610,6 @@ public class General : MonoBehaviour {
 			doNewMole();
 			updateClock();
 			doWins();
-			if(Input.GetKey(KeyCode.P) || Input.GetKey(KeyCode.Escape)){
-				pause();
-			}	
 		}else{
 			updateChecks();
 			if(Input.GetKey(KeyCode.Alpha1)){
@@ -622,5 +619,11 @@ public class General : MonoBehaviour {
 			}
 		}
 		
+	}
+	
+	void Update () {
+		if(Main.gameOn && (Input.GetKeyDown(KeyCode.P) || Input.GetKeyDown(KeyCode.Escape))){
+			pause();
+		}
 	}
 }

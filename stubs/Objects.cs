@@ -195,6 +195,7 @@ namespace UnityEngine {
 
 		// One frame of one fixed step; events (clicks, animation events) come after the scripts' Start.
 		public static void Frame(IEnumerable<KeyCode> held, Action events = null) {
+			Input.before = Input.held;
 			Input.held = new HashSet<KeyCode>(held);
 			Time.deltaTime = Time.fixedDeltaTime * Time.timeScale;
 			Time.time += Time.deltaTime;

@@ -220,6 +220,10 @@ public partial class GameTests : IDisposable {
 		Run("resume", "x100");
 		Assert.Equal(1, Time.timeScale);
 		Assert.Equal(clock - 2, G.clock);
+		Run("Escape");
+		Assert.Equal(0, Time.timeScale);
+		Run("", "Escape");
+		Assert.Equal(1, Time.timeScale);
 		var menu = Run("quit", "");
 		Assert.Contains("MainMenu: plays MainMenuIn", menu);
 		Assert.Contains(" ScoreP1: 0\n", menu);
