@@ -106,8 +106,8 @@ namespace UnityEngine {
 
 	public static class Input {
 		internal static HashSet<KeyCode> held = new HashSet<KeyCode>();
-		public static int touchCount { get { return 0; } }
 		internal static HashSet<KeyCode> before = new HashSet<KeyCode>();
+		public static int touchCount { get { return 0; } }
 		public static bool GetKey(KeyCode key) { return held.Contains(key); }
 		public static bool GetKeyDown(KeyCode key) { return held.Contains(key) && !before.Contains(key); }
 		public static Touch GetTouch(int index) { throw new ArgumentOutOfRangeException("index"); }
