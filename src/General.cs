@@ -403,7 +403,7 @@ public class General : MonoBehaviour {
 	}
 	
 	public void logoSound(){
-		AudioManager.PlaySoundRandomPitchWithVolume(11, 0.000005f*6000, Random.Range(0.4f, 0.55f));
+		AudioManager.PlaySoundRandomPitchWithVolume(11, 0.03f, Random.Range(0.4f, 0.55f));
 		
 	}
 	public void openOptions(){
