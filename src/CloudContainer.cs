@@ -26,7 +26,7 @@ public class CloudContainer : MonoBehaviour {
 			t.animation["Cloud1"].speed = 0.5f;
 			
 			c.animation["CloudStretch"].speed = 0.95f;
-			c.animation["CloudStretch"].time = Random.Range(0.0f, 4.5f);;
+			c.animation["CloudStretch"].time = Random.Range(0.0f, 4.5f);
 			
 		
 		} else if (t.name == "CloudContainer3") {
@@ -35,7 +35,7 @@ public class CloudContainer : MonoBehaviour {
 			t.animation["Cloud1"].speed = 0.45f;
 			
 			c.animation["CloudStretch"].speed = 0.9f;
-			c.animation["CloudStretch"].time = Random.Range(0.0f, 4.5f);;
+			c.animation["CloudStretch"].time = Random.Range(0.0f, 4.5f);
 			
 		
 		} else if (t.name == "CloudContainer4") {
@@ -44,7 +44,7 @@ public class CloudContainer : MonoBehaviour {
 			t.animation["Cloud1"].speed = 0.35f;
 			
 			c.animation["CloudStretch"].speed = 0.8f;
-			c.animation["CloudStretch"].time = Random.Range(0.0f, 4.5f);;
+			c.animation["CloudStretch"].time = Random.Range(0.0f, 4.5f);
 			
 		
 		} else if (t.name == "CloudContainer5") {
@@ -53,7 +53,7 @@ public class CloudContainer : MonoBehaviour {
 			t.animation["Cloud1"].speed = 0.55f;
 			
 			c.animation["CloudStretch"].speed = 1.0f;
-			c.animation["CloudStretch"].time = Random.Range(0.0f, 4.5f);;
+			c.animation["CloudStretch"].time = Random.Range(0.0f, 4.5f);
 			
 		
 		} else if (t.name == "CloudContainer9") {
@@ -64,7 +64,7 @@ public class CloudContainer : MonoBehaviour {
 			
 
 			c.animation["CloudStretch"].speed = 0.75f;
-			c.animation["CloudStretch"].time = Random.Range(0.0f, 4.5f);;
+			c.animation["CloudStretch"].time = Random.Range(0.0f, 4.5f);
 			
 		
 		}
