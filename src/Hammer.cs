@@ -157,8 +157,8 @@ public class Hammer : MonoBehaviour {
 	void OnTriggerStay (Collider col) {
 		if (UnityEngine.Random.value < 0.5f) { //so both hammer don't trigger the collider at the same time.
 			if (Main.moleAlive && col.transform.tag == "Bunny" && !hasCollided) {
-				int w = bunnyS.getHit(isP1, false);
-				if (w != 0) {
+				int hitResult = bunnyS.getHit(isP1, false);
+				if (hitResult != 0) {
 					head1.animation.Play();
 					startFreeze(true);
 					addToScore(-10);
@@ -179,23 +179,23 @@ public class Hammer : MonoBehaviour {
 
 			if (Main.moleAlive && col.transform.tag == "Mole" && !hasCollided) {
 				int points = 0;
-				int i;
+				int hitResult;
 				if (Main.moleAliveTime < 0.37f && stillTime > 0.50f) {
 					perfHit = true;
 					points = 10;
-					i = moleS.getHit(isP1, true);
-					if (i != 0) {
+					hitResult = moleS.getHit(isP1, true);
+					if (hitResult != 0) {
 						if (isP1)
 							perfect.animation.Play ("PerfectP1");
 						else
 							perfect.animation.Play ("PerfectP2");
 					}
 				} else {
-					i = moleS.getHit(isP1, false);
+					hitResult = moleS.getHit(isP1, false);
 					points = 1;
 				}
 
-				if (i != 0) {
+				if (hitResult != 0) {
 					startFreeze(true);
 					int combo;
 					if (isP1) {
@@ -226,8 +226,8 @@ public class Hammer : MonoBehaviour {
 
 			if (Main.moleAlive && col.transform.tag == "MoleLong") {
 				if (!hasCollided) {
-					int y1 = molelongS.getHit(isP1, false);
-					if (y1 == 2) {
+					int hitResult = molelongS.getHit(isP1, false);
+					if (hitResult == 2) {
 						addToScore(20);
 						startFreeze(true);
 						longStars.Emit(6);
@@ -242,7 +242,7 @@ public class Hammer : MonoBehaviour {
 						} else {
 							great.animation.Play ("PerfectP2");
 						}
-					} else if (y1 == 1) {
+					} else if (hitResult == 1) {
 						addToScore(1);
 						startFreeze(false);
 						delay = 0;

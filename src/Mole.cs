@@ -148,7 +148,7 @@ public class Mole : MonoBehaviour
     /// </summary>
     public int getHit (bool isH1, bool isPerfect)
     {
-        int retOn = 0;
+        int hitResult = 0;
         // Hits from a hammer whose hasMissed flag is set fall through and return 0.
         if ((isH1 && !h1.hasMissed) || (!isH1 && !h2.hasMissed)) {
             // mCont is the same transform as p. While its rise or previous hit animation is still
@@ -166,14 +166,14 @@ public class Mole : MonoBehaviour
                     // after 20 hits; bringToLife resets localPosition to zero.
                     t.localPosition += new Vector3 (0, -0.25f, 0);
                     longHP --;
-                    retOn = 1;
+                    hitResult = 1;
                     hps.Emit (5);
                     longstar.animation.Stop ();
                     longstar.rotation = Quaternion.identity;
                     longstar.Rotate (Vector3.forward * Random.Range (-15f, 15f));
                     longstar.animation.Play ();
                 } else {
-                    retOn = 2;
+                    hitResult = 2;
                     AudioManager.PlaySoundRandomPitchWithVolume (1, 0.1f, Random.Range (0.9f, 1));
                     AudioManager.PlaySoundRandomPitchWithVolume (5, 0.12f, Random.Range (0.3f, 0.6f));
                     faces.animation.Play ("FacesHitLong");
@@ -201,7 +201,7 @@ public class Mole : MonoBehaviour
                     g.startNewMole (false);
                 }
             } else if (Main.moleAlive && !isLong && !isHelmet) {
-                retOn = 2;
+                hitResult = 2;
                 AudioManager.PlaySoundRandomPitchWithVolume (1, 0.1f, Random.Range (0.9f, 1));
                 AudioManager.PlaySoundRandomPitchWithVolume (5, 0.12f, Random.Range (0.3f, 0.6f));
                 if (isBunny) {
@@ -253,11 +253,11 @@ public class Mole : MonoBehaviour
                 faces.animation.Play ("FacesHit");
                 eyes.animation.Play ("BlinkForced");
                 longHP --;
-                retOn = 0;
+                hitResult = 0;
                 ps.Emit (5);
             }
         }
-        return retOn;
+        return hitResult;
     }
     /// <summary>
     /// Only the bunny calls this, from FixedUpdate; the moleAlive check makes repeated calls
